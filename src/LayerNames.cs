@@ -1,0 +1,4 @@
+public class LayerNames
+{
+	public static string UI = "UI";
+}
