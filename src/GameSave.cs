@@ -4,7 +4,7 @@ using System.Json;
 
 public class GameSave
 {
-	private const string BUNDLE_VERSION = "1.0.29";
+	public const string BUNDLE_VERSION = "1.0.29";
 
 	private const uint DAYS_TO_REMIND = 7;
 

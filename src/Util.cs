@@ -15,6 +15,9 @@ public class Util
 	// STATIC METHODS
 	//=========================
 	private static int _uiLayerMask = 0;
+
+	// The host that HasInternet looks up; a setting, so the game can be pointed at its own server.
+	public static string internetCheckHost = "www.google.com";
 	
 	public static T randomValueInSet<T>(T[] set)
 	{
@@ -44,7 +47,7 @@ public class Util
 	{
 		try
 		{
-			Dns.GetHostEntry("www.google.com");
+			Dns.GetHostEntry(internetCheckHost);
 			return true;
 		}
 		catch
