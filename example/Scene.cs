@@ -25,7 +25,7 @@ public static class Scene
 		Camera camera = mainCamera.AddComponent<Camera>();
 		camera.orthographicSize = 512;
 		camera.aspect = 0.75f;
-		new GameObject("UI Camera") { tag = "UICamera" };
+		new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
 
 		Background background = Host.Placeholder(new GameObject("Background")).AddComponent<Background>();
 
