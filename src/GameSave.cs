@@ -23,8 +23,8 @@ public class GameSave
 	public string currentVersion;
 
 	/// <summary>
-	/// remindMeLater is optional and defaults to false. The day and month keys are read only when a
-	/// reminder is pending.
+	/// remindMeLater is optional and defaults to false. The day and month keys are kept when present,
+	/// and they bring the prompt back only when a reminder is pending.
 	/// </summary>
 	public static GameSave parseJSonToGameSave(string json)
 	{
@@ -40,6 +40,13 @@ public class GameSave
 		gameSave.hasShownAdInVideoLoadZone = bool.Parse(obj["hasShownAdInVideoLoadZone"].ToString());
 		if (obj.ContainsKey("remindMeLater")) gameSave.remindMeLater = bool.Parse(obj["remindMeLater"].ToString());
 		else gameSave.remindMeLater = false;
+		// The reminder's date is kept, so that the next save writes it again.
+		gameSave.saveStamp = obj.ContainsKey("day");
+		if (gameSave.saveStamp)
+		{
+			gameSave.lastDay = int.Parse(obj["day"].ToString());
+			gameSave.lastMonth = int.Parse(obj["month"].ToString());
+		}
 
 		// currentVersion is this build's version, not the saved one. The next save stamps it, so
 		// the version reset below happens once per update.
