@@ -239,6 +239,5 @@ public class ShopMenu : UIMenu
 		{
 			Destroy(loadingOverlay.gameObject);
 		}
-		setEnabled(true);
 	}
 }
