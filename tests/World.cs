@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Text;
@@ -17,6 +18,7 @@ using Xunit;
 public static class World
 {
 	public static StringWriter output;
+	private static Dictionary<FieldInfo, object> firstValues;
 
 	public static string NewDataDir()
 	{
@@ -27,15 +29,19 @@ public static class World
 
 	public static Game Launch(string server = null, string dataDir = null, bool noFill = false)
 	{
-		foreach (Type type in typeof(Game).Assembly.GetTypes())
+		if (firstValues == null)
 		{
-			if (type.ContainsGenericParameters) continue;
-			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			firstValues = new Dictionary<FieldInfo, object>();
+			foreach (Type type in typeof(Game).Assembly.GetTypes())
 			{
-				if (!field.IsLiteral && !field.IsInitOnly) field.SetValue(null, null);
+				if (type.ContainsGenericParameters) continue;
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!field.IsLiteral && !field.IsInitOnly) firstValues[field] = field.GetValue(null);
+				}
 			}
-			if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
 		}
+		foreach (KeyValuePair<FieldInfo, object> first in firstValues) first.Key.SetValue(null, first.Value);
 		output = new StringWriter();
 		Host.Out = output;
 		return Scene.Build(server, dataDir ?? NewDataDir(), noFill);
@@ -47,6 +53,39 @@ public static class World
 		Game game = Launch(server, dataDir, noFill);
 		Host.Run(6);
 		return game;
+	}
+
+	/// <summary>
+	/// The JSON of update.txt: the default game data, with changes given as "key:json value"; a key
+	/// alone leaves it out.
+	/// </summary>
+	public static string Config(params string[] changes)
+	{
+		Dictionary<string, string> values = new Dictionary<string, string>
+		{
+			{ "gravity", "1500" }, { "bouncePower", "500" }, { "fallSpeedX", "150" }, { "fallSpeedY", "-750" },
+			{ "obstacleSpeed", "500" }, { "obstacleStartTime", "0.75" }, { "obstacleTime", "1.75" },
+			{ "showAdInTitleMenuZone", "true" }, { "showAdInGameOverZone", "true" }, { "showAdInVideoLoadZone", "true" },
+			{ "gamesBeforeFirstAdInTitleMenuZone", "1" }, { "gamesPerAdInTitleMenuZone", "1" },
+			{ "gamesBeforeFirstAdInGameOverZone", "1" }, { "gamesPerAdInGameOverZone", "5" },
+			{ "videosBeforeFirstAdInVideoLoadZone", "1" }, { "videosPerAdInVideoLoadZone", "1" },
+			{ "showCrossPromotion", "false" }, { "crossPromotionLinkAndroid", "\"\"" }, { "beanContactEmail", "\"support@gamestudio.example\"" }
+		};
+		foreach (string change in changes)
+		{
+			string[] parts = change.Split(new[] { ':' }, 2);
+			if (parts.Length == 1) values.Remove(parts[0]);
+			else values[parts[0]] = parts[1];
+		}
+		return "{" + string.Join(", ", values.Select(pair => "\"" + pair.Key + "\": " + pair.Value)) + "}";
+	}
+
+	public static int Count(string text)
+	{
+		string printed = Printed();
+		int count = 0;
+		for (int at = printed.IndexOf(text); at >= 0; at = printed.IndexOf(text, at + 1)) count++;
+		return count;
 	}
 
 	public static string Printed()
@@ -68,11 +107,21 @@ public static class World
 	/// <summary>Taps whenever the character sinks below the height, for that many seconds.</summary>
 	public static void Fly(float seconds, float height = 100)
 	{
-		for (int frame = 0; frame < seconds * 30; frame++)
+		for (int frames = 0; frames < seconds * 30; frames += 2)
 		{
 			if (PlayerY() < height) Host.Tap();
-			else Host.Frame();
+			else Host.Run(2 * Time.deltaTime);
 		}
+	}
+
+	/// <summary>Starts a round from the button, flies for a while, then lets the character crash.</summary>
+	public static void Round(string button = "playButton", float flight = 0)
+	{
+		Click(button);
+		Host.Run(2);
+		Host.Tap();
+		Fly(flight);
+		Host.Run(4);
 	}
 }
 
