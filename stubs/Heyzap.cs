@@ -15,36 +15,32 @@ public static class HeyzapAds
 	{
 		Host.Print("HeyzapAds start " + publisherId);
 	}
+
+	internal static void reset()
+	{
+		noFill = false;
+		HZInterstitialAd.ready.Clear();
+		HZIncentivizedAd.ready.Clear();
+	}
 }
 
-internal class AdUnit
+/// <summary>One kind of ad: each kind keeps its own ready tags and listener.</summary>
+public class HZAdKind<T>
 {
-	private static readonly List<AdUnit> all = new List<AdUnit>();
-	private readonly HashSet<string> ready = new HashSet<string>();
-	public Action<string, string> listener;
+	internal static readonly HashSet<string> ready = new HashSet<string>();
+	protected static Action<string, string> listener;
 
-	public AdUnit()
-	{
-		all.Add(this);
-	}
-
-	internal static void resetAll()
-	{
-		foreach (AdUnit unit in all) unit.ready.Clear();
-		HeyzapAds.noFill = false;
-	}
-
-	public void fetch(string tag)
+	public static void fetch(string tag)
 	{
 		if (!HeyzapAds.noFill) ready.Add(tag);
 	}
 
-	public bool isAvailable(string tag)
+	public static bool isAvailable(string tag)
 	{
 		return ready.Contains(tag);
 	}
 
-	public void show(string tag)
+	public static void show(string tag)
 	{
 		if (!ready.Remove(tag)) return;
 		Host.Print("Ad shown " + tag);
@@ -53,26 +49,22 @@ internal class AdUnit
 	}
 }
 
-public static class HZInterstitialAd
+public class HZInterstitialAd : HZAdKind<HZInterstitialAd>
 {
 	public delegate void AdDisplayListener(string state, string tag);
 
-	private static readonly AdUnit unit = new AdUnit();
-
-	public static void setDisplayListener(AdDisplayListener listener) { unit.listener = new Action<string, string>(listener); }
-	public static void fetch(string tag) { unit.fetch(tag); }
-	public static bool isAvailable(string tag) { return unit.isAvailable(tag); }
-	public static void show(string tag) { unit.show(tag); }
+	public static void setDisplayListener(AdDisplayListener displayListener)
+	{
+		listener = new Action<string, string>(displayListener);
+	}
 }
 
-public static class HZIncentivizedAd
+public class HZIncentivizedAd : HZAdKind<HZIncentivizedAd>
 {
 	public delegate void AdDisplayListener(string state, string tag);
 
-	private static readonly AdUnit unit = new AdUnit();
-
-	public static void setDisplayListener(AdDisplayListener listener) { unit.listener = new Action<string, string>(listener); }
-	public static void fetch(string tag) { unit.fetch(tag); }
-	public static bool isAvailable(string tag) { return unit.isAvailable(tag); }
-	public static void show(string tag) { unit.show(tag); }
+	public static void setDisplayListener(AdDisplayListener displayListener)
+	{
+		listener = new Action<string, string>(displayListener);
+	}
 }

@@ -73,7 +73,7 @@ namespace UnityEngine
 			quit = false;
 			server = null;
 			Input.set(false, false, false, false);
-			AdUnit.resetAll();
+			HeyzapAds.reset();
 			GoogleIAB.paid = false;
 			Social.reset();
 		}
