@@ -66,19 +66,11 @@ public class SaveTests
 			Assert.Contains("\"remindMeLater\": false", saved(data));
 			printed += World.Printed();
 		}
+		Assert.Contains("Flurry Rate us success", printed);
+		Assert.Contains("OpenURL http://links.example/app-store", printed);
 		Assert.Contains("Flurry Rate us negative", printed);
 		Assert.Contains("Flurry Rate us Contact us", printed);
 		Assert.Contains("OpenURL mailto:support@gamestudio.example", printed);
-	}
-
-	[Fact]
-	public void RateNowOpensTheStoreLink()
-	{
-		toFirstDialog();
-		World.Click("yesButton");
-		World.Click("yesButton");
-		Assert.Contains("Flurry Rate us success", World.Printed());
-		Assert.Contains("OpenURL http://links.example/app-store", World.Printed());
 	}
 
 	[Fact]

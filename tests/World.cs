@@ -128,17 +128,28 @@ public static class World
 /// <summary>A server on this machine that answers fixed paths, as the game's own server would.</summary>
 public sealed class TestServer : IDisposable
 {
-	private readonly HttpListener listener = new HttpListener();
+	private readonly HttpListener listener;
 	public readonly Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
 	public readonly List<string> requests = new List<string>();
 	public readonly string url;
 
 	public TestServer()
 	{
-		int port = 20000 + new System.Random().Next(20000);
-		url = "http://127.0.0.1:" + port + "/";
-		listener.Prefixes.Add(url);
-		listener.Start();
+		for (int tries = 0; ; tries++)
+		{
+			url = "http://127.0.0.1:" + (20000 + new System.Random().Next(20000)) + "/";
+			listener = new HttpListener();
+			listener.Prefixes.Add(url);
+			try
+			{
+				listener.Start();
+				break;
+			}
+			catch (HttpListenerException) when (tries < 10)
+			{
+				// That port is taken: another one is tried.
+			}
+		}
 		new Thread(serve) { IsBackground = true }.Start();
 	}
 
