@@ -107,7 +107,7 @@ namespace UnityEngine
 		/// </summary>
 		public static bool Press(string name, int n = 1)
 		{
-			GameObject go = Scene().Where(o => o.activeInHierarchy && baseName(o.name) == name).Skip(n - 1).FirstOrDefault();
+			GameObject go = named(name).Skip(n - 1).FirstOrDefault();
 			if (go == null || !clickable(go)) return false;
 			Button button = go.GetComponent<Button>();
 			if (button != null && !button.interactable) return false;
@@ -118,7 +118,12 @@ namespace UnityEngine
 		/// <summary>The first active object of that name, a "(Clone)" suffix ignored.</summary>
 		public static GameObject Find(string name)
 		{
-			return Scene().Find(o => o.activeInHierarchy && baseName(o.name) == name);
+			return named(name).FirstOrDefault();
+		}
+
+		private static IEnumerable<GameObject> named(string name)
+		{
+			return Scene().Where(o => o.activeInHierarchy && baseName(o.name) == name);
 		}
 
 		/// <summary>What Resources.Load gives for that path.</summary>
@@ -157,8 +162,9 @@ namespace UnityEngine
 				if (component is Text) screen.AppendLine(path + ": " + ((Text)component).text);
 				if (component is CCText) screen.AppendLine(path + ": " + ((CCText)component).Text);
 			}
-			Button button = go.components.OfType<Button>().FirstOrDefault() ?? (clickable(go) ? go.GetComponent<Button>() : null);
-			if (button != null || clickable(go)) screen.AppendLine(path + (button == null || button.interactable ? " [on]" : " [off]"));
+			bool click = clickable(go);
+			Button button = go.components.OfType<Button>().FirstOrDefault() ?? (click ? go.GetComponent<Button>() : null);
+			if (button != null || click) screen.AppendLine(path + (button == null || button.interactable ? " [on]" : " [off]"));
 			foreach (Transform child in go.transform.children.ToArray()) look(child.gameObject, path + "/" + child.name, screen);
 		}
 
