@@ -109,7 +109,7 @@ public class AudioManager : MonoBehaviour
 		if (isMuted)
 		{
 			// Only one-shot sources are stopped; looped sources keep playing until stopLooped is
-			// called, which returns early while muted.
+			// called.
 			foreach (AudioSource source in sources)
 			{
 				source.Stop();
@@ -180,7 +180,7 @@ public class AudioManager : MonoBehaviour
 
 	public void stopLooped(AudioSource audioSource)
 	{
-		if (isMuted) return;
+		if (audioSource == null) return;
 		audioSource.Stop();
 		cacheSource(audioSource);
 		loopedSources.Remove(audioSource);

@@ -16,7 +16,7 @@ public class Background : MonoBehaviour
 		float camWidth = Camera.main.orthographicSize * Camera.main.aspect;
 		
 		flowerLeft.position = new Vector3(-camWidth, flowerLeft.position.y, flowerLeft.position.z);
-		flowerRight.position = new Vector3(camWidth, flowerLeft.position.y, flowerLeft.position.z);
+		flowerRight.position = new Vector3(camWidth, flowerRight.position.y, flowerRight.position.z);
 		
 		topFoliage.SetActive(false);
 		

@@ -324,13 +324,13 @@ public class Game : MonoBehaviour
 
 				if (HZInterstitialAd.isAvailable("Game Over"))
 				{
-					FlurryController.logEvent("Home ADzone Shown");
+					FlurryController.logEvent(FlurryController.GAME_OVER_AD);
 					HZInterstitialAd.show("Game Over");
 				}
 				else
 				{
-					FlurryController.logEvent("Videos ADzone Failed");
-					showAdMenu(onAdMenuCloseFromTitleMenu);
+					FlurryController.logEvent(FlurryController.GAME_OVER_AD_FAIL);
+					showAdMenu(onAdMenuCloseFromPostGameMenu);
 				}
 			}
 		}
@@ -343,12 +343,13 @@ public class Game : MonoBehaviour
 
     private void onPlayerCrash()
     {
-        // The post-game flow is put off until the crash audio finishes. Fall, crash and pass
-        // handlers are removed so a second crash or pass cannot score or trigger again.
+        // The post-game flow is put off until the crash audio finishes. Fall, crash, pass and
+        // pause handlers are removed so a second crash or pass cannot score or trigger again.
         player.onCrashAudioOver += gameOverAD;
         player.onFall -= onPlayerFall;
 		player.onCrash -= onPlayerCrash;
 		obstacleManager.onObstaclePassed -= onObstaclePass;
+		MessageBus.onPause -= onGamePause;
 		
 		background.setActive(false);
 		obstacleManager.setActive(false);

@@ -23,7 +23,7 @@ public class GameConfig
 	{
 		get
 		{
-			return fuseGoogleGameId;
+			return isAmazon ? fuseAmazonId : fuseGoogleGameId;
 		}
 	}
 	

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Json;
 
 public class GameDataManager: MonoBehaviour
@@ -52,6 +53,7 @@ public class GameDataManager: MonoBehaviour
 		while (!www.isDone) {
 			time += Time.deltaTime;
 			if (time > 2.5f) {
+				www.Dispose();
 				onDownloadFailed();
 				yield break;
 			} else {
@@ -70,6 +72,7 @@ public class GameDataManager: MonoBehaviour
 				Debug.Log ("GameData download failed: " + e.ToString());
 				onDownloadFailed();
 			}
+			www.Dispose();
 		} else {
 			onDownloadFailed();
 		}
@@ -96,13 +99,13 @@ public class GameDataManager: MonoBehaviour
 		string	xPromoLink = "crossPromotionLink";
 		xPromoLink +=  "Android";
 
-		gameData.gravity = float.Parse(jsonObject["gravity"].ToString());
-		gameData.bouncePower = float.Parse(jsonObject["bouncePower"].ToString());
-		gameData.fallSpeedX = float.Parse(jsonObject["fallSpeedX"].ToString());
-		gameData.fallSpeedY = float.Parse(jsonObject["fallSpeedY"].ToString());
-		gameData.obstacleSpeed = float.Parse(jsonObject["obstacleSpeed"].ToString());
-		gameData.obstacleStartTime = float.Parse (jsonObject["obstacleStartTime"].ToString ());
-		gameData.obstacleTime = float.Parse(jsonObject["obstacleTime"].ToString());
+		gameData.gravity = float.Parse(jsonObject["gravity"].ToString(), CultureInfo.InvariantCulture);
+		gameData.bouncePower = float.Parse(jsonObject["bouncePower"].ToString(), CultureInfo.InvariantCulture);
+		gameData.fallSpeedX = float.Parse(jsonObject["fallSpeedX"].ToString(), CultureInfo.InvariantCulture);
+		gameData.fallSpeedY = float.Parse(jsonObject["fallSpeedY"].ToString(), CultureInfo.InvariantCulture);
+		gameData.obstacleSpeed = float.Parse(jsonObject["obstacleSpeed"].ToString(), CultureInfo.InvariantCulture);
+		gameData.obstacleStartTime = float.Parse (jsonObject["obstacleStartTime"].ToString (), CultureInfo.InvariantCulture);
+		gameData.obstacleTime = float.Parse(jsonObject["obstacleTime"].ToString(), CultureInfo.InvariantCulture);
 		
 		gameData.showAdInTitleMenuZone = (bool)jsonObject["showAdInTitleMenuZone"];
 		gameData.showAdInGameOverZone = (bool)jsonObject["showAdInGameOverZone"];

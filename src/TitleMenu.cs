@@ -74,6 +74,7 @@ public class TitleMenu : UIMenu
 	
 	public override void setEnabled(bool isEnabled)
 	{
+		base.setEnabled(isEnabled);
 		playButton.setEnabled(isEnabled);
 		shopButton.setEnabled(isEnabled);
 		moreAppsButton.setEnabled(isEnabled);

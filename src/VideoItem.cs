@@ -65,9 +65,13 @@ public class VideoItem : MonoBehaviour
 		{
 			loadingIcon.SetActive(false);
 			_isActive = true;
-			image.sprite = Sprite.Create(www.texture, new Rect(0, 0, imageSizeX, imageSizeY), Vector2.one * 0.5f);
-			if(haveToCacheImage) cacheImage(videoData.id, www);
+			if(string.IsNullOrEmpty(www.error))
+			{
+				image.sprite = Sprite.Create(www.texture, new Rect(0, 0, imageSizeX, imageSizeY), Vector2.one * 0.5f);
+				if(haveToCacheImage) cacheImage(videoData.id, www);
+			}
 		}
+		www.Dispose();
 	}
 	
 	private void onClick()

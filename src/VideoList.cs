@@ -164,7 +164,7 @@ public class VideoList : MonoBehaviour
 			{
 				if(isInDrag)
 				{
-					float posDiff = Input.mousePosition.x - lastPosX;
+					float posDiff = dragDistance;
 					moveToItemIndex(currentIndex - (int) Mathf.Sign(posDiff));
 				}
 				else

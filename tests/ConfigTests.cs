@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -13,6 +14,9 @@ public class ConfigTests
 	[Fact]
 	public void TheGamePlaysByTheServedConfig()
 	{
+		// A device whose decimal separator is a comma reads the fractions of the config the same.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		using (TestServer server = configServer("obstacleStartTime:0.2", "obstacleTime:0.5", "obstacleSpeed:1000", "gravity:0", "showAdInGameOverZone:false"))
 		{
 			World.ToTitle(server.url);
@@ -35,6 +39,7 @@ public class ConfigTests
 			Assert.Equal(x - 100, obstacle.transform.position.x, 2);
 			Assert.Equal(0, World.PlayerY());
 		}
+		CultureInfo.CurrentCulture = culture;
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -95,6 +96,20 @@ public class RoundTests
 	}
 
 	[Fact]
+	public void TheEngineSoundStopsAtTheCrashEvenWhenMuted()
+	{
+		World.ToTitle();
+		World.Click("playButton");
+		Host.Run(2);
+		Host.Tap();
+		FieldInfo engineLoop = typeof(Player).GetField("engineLoopAudio", BindingFlags.NonPublic | BindingFlags.Instance);
+		AudioSource engine = (AudioSource)engineLoop.GetValue(Host.Find("Player").GetComponent<Player>());
+		AudioManager.instance.toggleMute();
+		Host.Run(4);
+		Assert.False(engine.isPlaying);
+	}
+
+	[Fact]
 	public void PauseStopsTheRoundAndASecondPressGoesOn()
 	{
 		World.ToTitle();
@@ -164,7 +179,7 @@ public class RoundTests
 		World.ToTitle(null, null, true);
 		World.Click("closeButton");
 		World.Round();
-		Assert.Equal(2, World.Count("Flurry Videos ADzone Failed"));
+		Assert.Contains("Flurry Game Over ADzone Failed", World.Printed());
 		World.Click("closeButton");
 		Assert.Null(Host.Find("AdMenu"));
 		Assert.NotNull(Host.Find("PostGameMenu"));

@@ -117,7 +117,9 @@ public class VideoTests
 		using (TestServer server = videoServer())
 		{
 			string data = World.NewDataDir();
+			server.files.Remove("/3.png");
 			toVideos(server, data);
+			Assert.False(File.Exists(Path.Combine(data, "Images", "v3.png")));
 			string screen = Host.Look();
 			Assert.Contains("/videoItem/title: Video 1\n", screen);
 			Assert.Contains("/videoItem(Clone)/title: Video 3\n", screen);

@@ -41,6 +41,11 @@ namespace UnityEngine
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 
 		public Texture2D texture { get { return new Texture2D { bytes = bytes }; } }
+
+		/// <summary>The download ended in the constructor and its response is closed: nothing is held.</summary>
+		public void Dispose()
+		{
+		}
 	}
 
 	/// <summary>Only referenced by the game, never run.</summary>
