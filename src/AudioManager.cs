@@ -133,7 +133,12 @@ public class AudioManager : MonoBehaviour
 
 	public void play(AudioIds audioId, float volume)
 	{
-		if (isMuted) return;
+		if (isMuted)
+		{
+			// A muted sound ends at once, so whoever waits for its end goes on.
+			doAudioCallback();
+			return;
+		}
 		AudioManager.AudioObject audio = audioList[(int)audioId];
 		AudioSource source = getNewSource();
 		source.loop = false;

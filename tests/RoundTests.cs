@@ -96,7 +96,7 @@ public class RoundTests
 	}
 
 	[Fact]
-	public void TheEngineSoundStopsAtTheCrashEvenWhenMuted()
+	public void MutedTheEngineStillStopsAndTheRoundStillEnds()
 	{
 		World.ToTitle();
 		World.Click("playButton");
@@ -107,6 +107,7 @@ public class RoundTests
 		AudioManager.instance.toggleMute();
 		Host.Run(4);
 		Assert.False(engine.isPlaying);
+		Assert.NotNull(Host.Find("PostGameMenu"));
 	}
 
 	[Fact]
