@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// The start: builds the scene, then runs frames on commands typed one a line.
-/// Options: --server URL, --data DIR, --no-fill. Commands: wait S, tap, click NAME [N], back, look, quit.
+/// Options: --server URL, --data DIR, --no-fill. Commands: wait S, tap, drag DX, click NAME [N], back, look, quit.
 /// </summary>
 public static class Program
 {
@@ -42,6 +42,11 @@ public static class Program
 				case "tap":
 					Host.Tap();
 					break;
+				case "drag":
+					float dx;
+					if (words.Length == 2 && float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out dx)) Host.Drag(dx);
+					else Console.WriteLine("usage: drag DX");
+					break;
 				case "click":
 					int n = 1;
 					if (words.Length < 2 || words.Length > 3 || (words.Length == 3 && !int.TryParse(words[2], out n)))
@@ -62,7 +67,7 @@ public static class Program
 				case "quit":
 					return 0;
 				default:
-					Console.WriteLine("commands: wait S, tap, click NAME [N], back, look, quit");
+					Console.WriteLine("commands: wait S, tap, drag DX, click NAME [N], back, look, quit");
 					break;
 			}
 		}

@@ -134,6 +134,12 @@ public class VideoTests
 			Assert.Null(Host.Find("rightArrowButton"));
 			Assert.NotNull(Host.Find("leftArrowButton"));
 			Assert.Equal(-1500, Host.Find("listHandlerTransform").transform.localPosition.x);
+			Host.Drag(300);
+			Host.Run(1);
+			Assert.Equal(-750, Host.Find("listHandlerTransform").transform.localPosition.x);
+			Host.Drag(-300);
+			Host.Run(1);
+			Assert.Equal(-1500, Host.Find("listHandlerTransform").transform.localPosition.x);
 
 			server.files.Remove("/1.png");
 			toVideos(server, data);

@@ -94,6 +94,24 @@ namespace UnityEngine
 			Frame();
 		}
 
+		/// <summary>
+		/// A drag from the middle of the screen: the button goes down, the touch moves dx across ten
+		/// frames, then it is lifted where it stopped.
+		/// </summary>
+		public static void Drag(float dx)
+		{
+			Input.set(true, true, false, false);
+			Frame();
+			for (int i = 1; i <= 10; i++)
+			{
+				Input.x = 384 + dx * i / 10;
+				Frame();
+			}
+			Input.set(false, false, true, false);
+			Frame();
+			Input.x = 384;
+		}
+
 		/// <summary>The device's back key, for one frame.</summary>
 		public static void Back()
 		{

@@ -133,9 +133,10 @@ namespace UnityEngine
 	{
 		private static bool down, up, escape;
 		internal static bool held;
+		internal static float x = 384;
 
-		/// <summary>Taps land in the middle of the 768 x 1024 screen.</summary>
-		public static Vector3 mousePosition { get { return new Vector3(384, 512, 0); } }
+		/// <summary>Taps land in the middle of the 768 x 1024 screen; a drag moves across it.</summary>
+		public static Vector3 mousePosition { get { return new Vector3(x, 512, 0); } }
 
 		internal static void set(bool down, bool held, bool up, bool escape)
 		{
