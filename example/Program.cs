@@ -36,7 +36,7 @@ public static class Program
 			{
 				case "wait":
 					float seconds;
-					if (words.Length == 2 && float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds)) Host.Run(seconds);
+					if (number(words, out seconds)) Host.Run(seconds);
 					else Console.WriteLine("usage: wait SECONDS");
 					break;
 				case "tap":
@@ -44,7 +44,7 @@ public static class Program
 					break;
 				case "drag":
 					float dx;
-					if (words.Length == 2 && float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out dx)) Host.Drag(dx);
+					if (number(words, out dx)) Host.Drag(dx);
 					else Console.WriteLine("usage: drag DX");
 					break;
 				case "click":
@@ -72,5 +72,12 @@ public static class Program
 			}
 		}
 		return 0;
+	}
+
+	/// <summary>The command's one argument, a number written with a point.</summary>
+	private static bool number(string[] words, out float value)
+	{
+		value = 0;
+		return words.Length == 2 && float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value);
 	}
 }
