@@ -11,7 +11,7 @@ public class AudioManager : MonoBehaviour
 	public event Action onAudioEnded;
 	private static AudioManager _instance;
 
-	private AudioManager.AudioObject[] audioList;
+	private AudioObject[] audioList;
 
 	private List<AudioSource> sources;
 	private List<AudioSource> newSources;
@@ -70,37 +70,37 @@ public class AudioManager : MonoBehaviour
 		// Entries are filled in order and indexed by (int)AudioIds, so this list must match the
 		// enum's order and count exactly. A missing line leaves a default entry with no clip, and
 		// an extra line overflows the array.
-		audioList = new AudioManager.AudioObject[Enum.GetNames(typeof(AudioIds)).Length];
+		audioList = new AudioObject[Enum.GetNames(typeof(AudioIds)).Length];
 		int index = 0;
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/intromusic"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/introsting"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/enginestart_AM"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/engineloop4"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/enginetrouble2"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/enginerev2"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/planecrash_AM"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/gasp1"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/gasp2"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/gasp3"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/laugh"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/wow"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/oh"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/go-on."), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/tinkle"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/tinkleloop"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/death1"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/death2"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/blast"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/groan"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/grumble"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/grumble2"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/hellolaugh1"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/hellolaugh2"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/hellolaugh3"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/mumble"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/mumble2"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/namesbean"), volume = 1 };
-		audioList[index++] = new AudioManager.AudioObject { clip = Resources.Load<AudioClip>("Audio/teddy"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/intromusic"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/introsting"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/enginestart_AM"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/engineloop4"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/enginetrouble2"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/enginerev2"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/planecrash_AM"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/gasp1"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/gasp2"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/gasp3"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/laugh"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/wow"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/oh"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/go-on."), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/tinkle"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/tinkleloop"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/death1"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/death2"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/blast"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/groan"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/grumble"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/grumble2"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/hellolaugh1"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/hellolaugh2"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/hellolaugh3"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/mumble"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/mumble2"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/namesbean"), volume = 1 };
+		audioList[index++] = new AudioObject { clip = Resources.Load<AudioClip>("Audio/teddy"), volume = 1 };
     }
 
 	public void toggleMute()
@@ -139,7 +139,7 @@ public class AudioManager : MonoBehaviour
 			doAudioCallback();
 			return;
 		}
-		AudioManager.AudioObject audio = audioList[(int)audioId];
+		AudioObject audio = audioList[(int)audioId];
 		AudioSource source = getNewSource();
 		source.loop = false;
 		source.volume = volume * audio.volume;
@@ -173,7 +173,7 @@ public class AudioManager : MonoBehaviour
 	public AudioSource playLooped(AudioIds audioId, float volume)
 	{
 		if (isMuted) return null;
-		AudioManager.AudioObject audio = audioList[(int)audioId];
+		AudioObject audio = audioList[(int)audioId];
 		AudioSource source = getNewSource();
 		source.loop = true;
 		source.volume = volume * audio.volume;
@@ -223,8 +223,7 @@ public class AudioManager : MonoBehaviour
 			return cache.Pop();
 		}
 		// The source is parented under the manager, so it lives and dies with it.
-		AudioSource source = new GameObject("audioSource") { transform = { parent = transform } }.AddComponent<AudioSource>();
-		return source;
+		return new GameObject("audioSource") { transform = { parent = transform } }.AddComponent<AudioSource>();
 	}
 
 	private void cacheSource(AudioSource audioSource)
