@@ -164,8 +164,7 @@ public class VideoList : MonoBehaviour
 			{
 				if(isInDrag)
 				{
-					float posDiff = dragDistance;
-					moveToItemIndex(currentIndex - (int) Mathf.Sign(posDiff));
+					moveToItemIndex(currentIndex - (int) Mathf.Sign(dragDistance));
 				}
 				else
 				{
