@@ -177,7 +177,7 @@ public class BeanTVMenu : UIMenu
         }
     }
 
-    void tTest()
+    void onOkButtonClick()
     {
         Destroy(okMessageOverlay.gameObject);
     }

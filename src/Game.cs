@@ -203,13 +203,13 @@ public class Game : MonoBehaviour
 		}
 		okMessageOverlay = UIManager.instantiateOkMessageOverlay();
 		okMessageOverlay.init("is auth = " + SocialManager.isAuthenticated);
-		okMessageOverlay.okButton.onClick += tTest;
+		okMessageOverlay.okButton.onClick += onOkButtonClick;
 	}
 
-	private void tTest()
+	private void onOkButtonClick()
 	{
 		Destroy(okMessageOverlay.gameObject);
-		okMessageOverlay.okButton.onClick -= tTest;
+		okMessageOverlay.okButton.onClick -= onOkButtonClick;
 
 	}
 
