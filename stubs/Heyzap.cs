@@ -1,6 +1,5 @@
 // Stand-in for the Heyzap ad network SDK (HeyzapAds, HZInterstitialAd, HZIncentivizedAd): no network.
 // A fetch makes an ad ready for its tag unless the host set no-fill; showing one prints it.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -27,8 +26,15 @@ public static class HeyzapAds
 /// <summary>One kind of ad: each kind keeps its own ready tags and listener.</summary>
 public class HZAdKind<T>
 {
+	public delegate void AdDisplayListener(string state, string tag);
+
 	internal static readonly HashSet<string> ready = new HashSet<string>();
-	protected static Action<string, string> listener;
+	private static AdDisplayListener listener;
+
+	public static void setDisplayListener(AdDisplayListener displayListener)
+	{
+		listener = displayListener;
+	}
 
 	public static void fetch(string tag)
 	{
@@ -51,20 +57,8 @@ public class HZAdKind<T>
 
 public class HZInterstitialAd : HZAdKind<HZInterstitialAd>
 {
-	public delegate void AdDisplayListener(string state, string tag);
-
-	public static void setDisplayListener(AdDisplayListener displayListener)
-	{
-		listener = new Action<string, string>(displayListener);
-	}
 }
 
 public class HZIncentivizedAd : HZAdKind<HZIncentivizedAd>
 {
-	public delegate void AdDisplayListener(string state, string tag);
-
-	public static void setDisplayListener(AdDisplayListener displayListener)
-	{
-		listener = new Action<string, string>(displayListener);
-	}
 }
