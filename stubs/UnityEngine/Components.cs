@@ -15,7 +15,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				GameObject go = Host.Scene().Find(o => o.activeInHierarchy && o.tag == "MainCamera");
+				GameObject go = GameObject.FindGameObjectWithTag("MainCamera");
 				return go == null ? null : go.components.OfType<Camera>().FirstOrDefault();
 			}
 		}
